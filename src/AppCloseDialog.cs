@@ -96,7 +96,7 @@ public class AppCloseDialog : Gtk.Dialog
 			if (match.Success)
 			{
 				// Strips one extension, so "foo.app" becomes "foo" and "a.b.c" becomes "a.b".
-				string name = Path.GetFileNameWithoutExtension(match.Value);
+				string name = System.IO.Path.GetFileNameWithoutExtension(match.Value);
 				// Single quotes are closed, escaped and reopened for sh: "it's" becomes 'it'\''s',
 				// so the name reaches killall as one literal argument.
 				apps.Add("killall '" + name.Replace("'", "'\\''") + "'");
@@ -216,7 +216,7 @@ public class AppCloseDialog : Gtk.Dialog
 	protected virtual void Build()
 	{
 		// Must run before any widget is created here.
-		global::WidgetBuilder.Initialize(this);
+		global::WidgetBuilder.MarkInitialized(this);
 		this.Name = "DNS_static.Dialog5";
 		this.WindowPosition = global::Gtk.WindowPosition.CenterOnParent;
 		// Internal child DNS_static.Dialog5.VBox

@@ -13,7 +13,7 @@ public class DnsStaticWidget : Gtk.Bin
 	/// </summary>
 	protected virtual void Build()
 	{
-		global::WidgetBuilder.Initialize(this);
+		global::WidgetBuilder.MarkInitialized(this);
 		// Lets the bin forward size requests and allocations to its single child.
 		global::AccelBinder.Attach(this);
 		this.Name = "DNS_static.Widget";
