@@ -25,12 +25,12 @@ public class AppListTests
 	{
 		string folder = Gui.NewWorkFolder ();
 		File.WriteAllLines (script, new[] { first, second });
-		Directory.CreateDirectory (Path.Combine (folder, bundle));
+		string chosen = Path.Combine (folder, bundle);
+		Directory.CreateDirectory (chosen);
 		Gtk.Dialog dialog = open ();
 		Gtk.TreeView list = Gui.Find<Gtk.TreeView> (dialog, "treeview1");
 		Assert.Equal (new[] { first, second }, Gui.Rows (list));
 
-		string chosen = Path.Combine (folder, bundle);
 		// The chooser loads the folder in the background; it is answered once it names the choice.
 		Gui.Answer<Gtk.FileChooserDialog> (chooser => {
 			if (chooser.Filename != chosen) {
@@ -41,7 +41,8 @@ public class AppListTests
 			return true;
 		});
 		Gui.Find<Gtk.Button> (dialog, add).Click ();
-		string[] withAdded = { first, second, added (folder) };
+		string line = added (folder);
+		string[] withAdded = { first, second, line };
 		Assert.Equal (withAdded, File.ReadAllLines (script));
 		Assert.Equal (withAdded, Gui.Rows (list));
 
@@ -55,7 +56,7 @@ public class AppListTests
 
 		list.Selection.SelectPath (new Gtk.TreePath ("1"));
 		Gui.Find<Gtk.Button> (dialog, remove).Click ();
-		string[] removed = { first, added (folder) };
+		string[] removed = { first, line };
 		Assert.Equal (removed, File.ReadAllLines (script));
 		Assert.Equal (removed, Gui.Rows (list));
 		dialog.Destroy ();
