@@ -167,11 +167,9 @@ public class AppCloseDialog : Gtk.Dialog
 			int count = apps.Count;
 			for (int n = 0; n < count; n++)
 			{
-				// Substring match, and the loop keeps the last hit: with "killall 'foo'" and
-				// "killall 'foobar'" and row "foo" selected... both contain it only if the row
-				// text is a substring, so the later matching line wins. With no match, line 0 is
-				// removed.
-				if (apps[n].Contains(app))
+				// The row holds a whole line, so only an equal line matches. With no match,
+				// line 0 is removed.
+				if (apps[n] == app)
 				{
 					appnbr = n;
 				}

@@ -118,7 +118,7 @@ public class StartAppsDialog : Gtk.Dialog
 			int count = allgsms.Count;
 			
 			for (int i = 0; i< count; i++) {
-				if (allgsms [i].Contains (chosen)) {
+				if (allgsms [i] == chosen) {
 					removeIndex = i;
 				}
 			}
