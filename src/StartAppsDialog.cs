@@ -16,7 +16,7 @@ public class StartAppsDialog : Gtk.Dialog
 	private Gtk.Button buttonOk;
 	private string chosen = "";
 
-	private System.Collections.Generic.List<string> allgsms = new System.Collections.Generic.List<string>();
+	private System.Collections.Generic.List<string> apps = new System.Collections.Generic.List<string>();
 	private int removeIndex = 0;
 
 	public StartAppsDialog ()
@@ -50,40 +50,40 @@ public class StartAppsDialog : Gtk.Dialog
 	}
 	void AddApplication() 
 	{
-		Gtk.FileChooserDialog pdfChooser = new Gtk.FileChooserDialog("Choose the file to open", this, Gtk.FileChooserAction.SelectFolder, "Cancel",Gtk.ResponseType.Cancel, "Select",Gtk.ResponseType.Accept); 
-		if (pdfChooser.Run () == (int)Gtk.ResponseType.Accept){
-			allgsms.Clear();
+		Gtk.FileChooserDialog dialog = new Gtk.FileChooserDialog("Choose the file to open", this, Gtk.FileChooserAction.SelectFolder, "Cancel",Gtk.ResponseType.Cancel, "Select",Gtk.ResponseType.Accept); 
+		if (dialog.Run () == (int)Gtk.ResponseType.Accept){
+			apps.Clear();
 			StreamReader sr = new StreamReader ("vstartapps.sh");
 			while (!sr.EndOfStream)
 			{
 				// this reads each line from the text file
-				allgsms.Add(sr.ReadLine());
+				apps.Add(sr.ReadLine());
 			}
 
 			sr.Close ();
-			allgsms.Add("open -a '" + pdfChooser.Filename.Replace("'", "'\\''") + "'");
+			apps.Add("open -a '" + dialog.Filename.Replace("'", "'\\''") + "'");
 
 			StreamWriter writer = new StreamWriter("vstartapps.sh");
-			int count = allgsms.Count;
+			int count = apps.Count;
 			for (int i = 0;i<count;i++) {
-				writer.WriteLine(allgsms[i]);
+				writer.WriteLine(apps[i]);
 			}
 			writer.Close ();
 	
 		}
-		pdfChooser.Destroy ();
+		dialog.Destroy ();
 
-		Gtk.ListStore moddel = new Gtk.ListStore (typeof(string));
-		StreamReader srrr = new StreamReader ("vstartapps.sh");
-		while (!srrr.EndOfStream)
+		Gtk.ListStore store = new Gtk.ListStore (typeof(string));
+		StreamReader reader = new StreamReader ("vstartapps.sh");
+		while (!reader.EndOfStream)
 		{
 			String line;
-			line = srrr.ReadLine();
+			line = reader.ReadLine();
 
-			moddel.AppendValues (line);
+			store.AppendValues (line);
 		}
-		srrr.Close ();
-		treeview1.Model = moddel;
+		reader.Close ();
+		treeview1.Model = store;
 	}
 	protected void OnButtonOkClicked (object sender, EventArgs e)
 	{
@@ -105,41 +105,41 @@ public class StartAppsDialog : Gtk.Dialog
 		Gtk.TreeIter iter;
 		if(selected.GetSelected(out model, out iter))
 		{
-			allgsms.Clear();
+			apps.Clear();
 			chosen = model.GetValue(iter, 0).ToString();
 			StreamReader sr = new StreamReader ("vstartapps.sh");
 			while (!sr.EndOfStream)
 			{
 				// this reads each line from the text file
-				allgsms.Add(sr.ReadLine());
+				apps.Add(sr.ReadLine());
 			}
 
 			sr.Close ();
-			int count = allgsms.Count;
+			int count = apps.Count;
 			
 			for (int i = 0; i< count; i++) {
-				if (allgsms [i] == chosen) {
+				if (apps [i] == chosen) {
 					removeIndex = i;
 				}
 			}
-			allgsms.RemoveAt (removeIndex);
+			apps.RemoveAt (removeIndex);
 			StreamWriter writer = new StreamWriter("vstartapps.sh");
-			count = allgsms.Count;
+			count = apps.Count;
 			for (int i = 0;i<count;i++) {
-				writer.WriteLine(allgsms[i]);
+				writer.WriteLine(apps[i]);
 			}
 			writer.Close ();
-			Gtk.ListStore moddel = new Gtk.ListStore (typeof(string));
-			StreamReader srrr = new StreamReader ("vstartapps.sh");
-			while (!srrr.EndOfStream)
+			Gtk.ListStore store = new Gtk.ListStore (typeof(string));
+			StreamReader reader = new StreamReader ("vstartapps.sh");
+			while (!reader.EndOfStream)
 			{
 				String line;
-				line = srrr.ReadLine();
+				line = reader.ReadLine();
 
-				moddel.AppendValues (line);
+				store.AppendValues (line);
 			}
-			srrr.Close ();
-			treeview1.Model = moddel;
+			reader.Close ();
+			treeview1.Model = store;
 		} 
 	}
 
