@@ -108,8 +108,7 @@ public class AppCloseDialog : Gtk.Dialog
 			int count = apps.Count;
 			for (int n = 0; n < count; n++)
 			{
-				string line = apps[n];
-				writer.WriteLine(line);
+				writer.WriteLine(apps[n]);
 			}
 			writer.Close();
 
@@ -183,8 +182,7 @@ public class AppCloseDialog : Gtk.Dialog
 			count = apps.Count;
 			for (int n = 0; n < count; n++)
 			{
-				string line = apps[n];
-				writer.WriteLine(line);
+				writer.WriteLine(apps[n]);
 			}
 			writer.Close();
 
@@ -235,8 +233,8 @@ public class AppCloseDialog : Gtk.Dialog
 		this.treeview1.Name = "treeview1";
 		this.scrolledWindow.Add(this.treeview1);
 		this.vbox2.Add(this.scrolledWindow);
-		global::Gtk.Box.BoxChild w1 = ((global::Gtk.Box.BoxChild)(this.vbox2[this.scrolledWindow]));
-		w1.Position = 1;
+		global::Gtk.Box.BoxChild scrolledChild = ((global::Gtk.Box.BoxChild)(this.vbox2[this.scrolledWindow]));
+		scrolledChild.Position = 1;
 		// Container child vbox2.Gtk.Box+BoxChild
 		this.hbox1 = new global::Gtk.HBox();
 		this.hbox1.Name = "hbox1";
@@ -248,10 +246,10 @@ public class AppCloseDialog : Gtk.Dialog
 		this.button13.UseUnderline = true;
 		this.button13.Label = global::Mono.Unix.Catalog.GetString("Add");
 		this.hbox1.Add(this.button13);
-		global::Gtk.Box.BoxChild w2 = ((global::Gtk.Box.BoxChild)(this.hbox1[this.button13]));
-		w2.Position = 0;
-		w2.Expand = false;
-		w2.Fill = false;
+		global::Gtk.Box.BoxChild button13Child = ((global::Gtk.Box.BoxChild)(this.hbox1[this.button13]));
+		button13Child.Position = 0;
+		button13Child.Expand = false;
+		button13Child.Fill = false;
 		// Container child hbox1.Gtk.Box+BoxChild
 		this.button14 = new global::Gtk.Button();
 		this.button14.CanFocus = true;
@@ -259,18 +257,18 @@ public class AppCloseDialog : Gtk.Dialog
 		this.button14.UseUnderline = true;
 		this.button14.Label = global::Mono.Unix.Catalog.GetString("Remove");
 		this.hbox1.Add(this.button14);
-		global::Gtk.Box.BoxChild w3 = ((global::Gtk.Box.BoxChild)(this.hbox1[this.button14]));
-		w3.Position = 1;
-		w3.Expand = false;
-		w3.Fill = false;
+		global::Gtk.Box.BoxChild button14Child = ((global::Gtk.Box.BoxChild)(this.hbox1[this.button14]));
+		button14Child.Position = 1;
+		button14Child.Expand = false;
+		button14Child.Fill = false;
 		this.vbox2.Add(this.hbox1);
-		global::Gtk.Box.BoxChild w4 = ((global::Gtk.Box.BoxChild)(this.vbox2[this.hbox1]));
-		w4.Position = 2;
-		w4.Expand = false;
-		w4.Fill = false;
+		global::Gtk.Box.BoxChild hbox1Child = ((global::Gtk.Box.BoxChild)(this.vbox2[this.hbox1]));
+		hbox1Child.Position = 2;
+		hbox1Child.Expand = false;
+		hbox1Child.Fill = false;
 		dialogVBox.Add(this.vbox2);
-		global::Gtk.Box.BoxChild w5 = ((global::Gtk.Box.BoxChild)(dialogVBox[this.vbox2]));
-		w5.Position = 0;
+		global::Gtk.Box.BoxChild vbox2Child = ((global::Gtk.Box.BoxChild)(dialogVBox[this.vbox2]));
+		vbox2Child.Position = 0;
 		// Internal child DNS_static.Dialog5.ActionArea
 		global::Gtk.HButtonBox actionArea = this.ActionArea;
 		actionArea.Name = "dialog1_ActionArea";
@@ -288,9 +286,9 @@ public class AppCloseDialog : Gtk.Dialog
 		// Registering as action widgets makes these buttons emit the dialog response in addition
 		// to the Clicked handlers wired below.
 		this.AddActionWidget(this.buttonCancel, global::Gtk.ResponseType.Cancel);
-		global::Gtk.ButtonBox.ButtonBoxChild w6 = ((global::Gtk.ButtonBox.ButtonBoxChild)(actionArea[this.buttonCancel]));
-		w6.Expand = false;
-		w6.Fill = false;
+		global::Gtk.ButtonBox.ButtonBoxChild buttonCancelChild = ((global::Gtk.ButtonBox.ButtonBoxChild)(actionArea[this.buttonCancel]));
+		buttonCancelChild.Expand = false;
+		buttonCancelChild.Fill = false;
 		// Container child dialog1_ActionArea.Gtk.ButtonBox+ButtonBoxChild
 		this.buttonOk = new global::Gtk.Button();
 		this.buttonOk.CanDefault = true;
@@ -300,10 +298,10 @@ public class AppCloseDialog : Gtk.Dialog
 		this.buttonOk.UseUnderline = true;
 		this.buttonOk.Label = "gtk-ok";
 		this.AddActionWidget(this.buttonOk, global::Gtk.ResponseType.Ok);
-		global::Gtk.ButtonBox.ButtonBoxChild w7 = ((global::Gtk.ButtonBox.ButtonBoxChild)(actionArea[this.buttonOk]));
-		w7.Position = 1;
-		w7.Expand = false;
-		w7.Fill = false;
+		global::Gtk.ButtonBox.ButtonBoxChild buttonOkChild = ((global::Gtk.ButtonBox.ButtonBoxChild)(actionArea[this.buttonOk]));
+		buttonOkChild.Position = 1;
+		buttonOkChild.Expand = false;
+		buttonOkChild.Fill = false;
 		if ((this.Child != null)) {
 			this.Child.ShowAll();
 		}
