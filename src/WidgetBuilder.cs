@@ -4,7 +4,7 @@ internal class WidgetBuilder
 {
     private static bool initialized;
 
-    internal static void MarkInitialized(Widget iconRenderer)
+    internal static void MarkInitialized(Widget widget)
     {
         if (!initialized)
         {
